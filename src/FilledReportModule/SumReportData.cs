@@ -14,7 +14,7 @@ namespace FilledReportModule
     /// <summary>
     /// 組建成交合計報表, 實作Notify（即INotifyPropertyChanged）。
     /// </summary>
-    public class SumReportData: INotifyPropertyChanged
+    public partial class SumReportData: INotifyPropertyChanged
     {
         #region 宣告屬性
         /// <summary>
@@ -123,6 +123,11 @@ namespace FilledReportModule
             _PositionEffectString = report.PositionEffectString;
             _OrderID = report.OrderID;
             _ReportID = report.ReportID;
+            IdData = report;
+            this.Orderid = report.OrderID;
+            this.BrokerTradeLine = report.BrokerID + @"/" + report.Account;
+            this.MatchTotalSellPriceString = Util.ConvertToDisplay2(report.Symbol, report.MatchTotalSellPrice, true, 0);
+            this.MatchTotalBuyPriceString = Util.ConvertToDisplay2(report.Symbol, report.MatchTotalBuyPrice, true, 0);
 
             // 行顏色 (之後會套用converter)
             if (_Side == 1)
@@ -191,6 +196,7 @@ namespace FilledReportModule
             _MatchPriceString = report.MatchPriceString;
             _MatchAmount = report.MatchAmount;
             _PositionEffectString = report.PositionEffectString;
+            IdData = null;
 
             // 行顏色
             if (_Side == 1)

@@ -9,24 +9,15 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using System.Diagnostics;
 using CommonServiceLocator;
-using Prism.Commands;
 using Puzzle.Predefine.Command;
-using Puzzle.Predefine.Common;
-using Puzzle.Predefine.Domains.Services.Account;
-using Puzzle.Predefine.Domains.Services.MD;
 using Puzzle.Predefine.Domains.Services.Order;
-using Puzzle.Predefine.Domains.Services.Quote;
-using Puzzle.Predefine.Interfaces.Services.Account;
 using Puzzle.Predefine.Interfaces.Services.Order;
-using Puzzle.Predefine.Interfaces.Services.Quote;
 using Puzzle.Predefine.Notifications;
 using FilledReportModule.Views;
 using Prism.Mvvm;
 
 
-using Puzzle.Interfaces.Core;
 using Puzzle.Interfaces.Infrastructure;
-using Puzzle.Interfaces.MessageBox;
 using Puzzle.Predefine.Domains;
 using Puzzle.Predefine.Tools;
 

@@ -12,8 +12,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Prism.Mvvm;
 using Prism.Regions;
-using Prism.Commands;
-using Prism.Events;
 using Puzzle.Predefine.Interfaces;
 using Puzzle.Interfaces.Infrastructure;
 using Puzzle.Predefine;

@@ -8,8 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Threading;
 using Prism.Mvvm;
 using Prism.Regions;
-using Prism.Commands;
-using Prism.Events;
 using Puzzle.Predefine.Utilities;
 using Puzzle.Predefine.Interfaces;
 using Puzzle.Interfaces.Infrastructure;
