@@ -1,4 +1,5 @@
 using Puzzle.Predefine.Domains.Services.Order;
+using Puzzle.Predefine.Interfaces.Services.Order;
 using System.ComponentModel;
 using I4Framework;
 
@@ -8,7 +9,7 @@ namespace FilledReportModule
     /// Bindable row for one fill. Every setter returns early on an equal value, so PropertyChanged
     /// fires only on a real change.
     /// </summary>
-    public class ReportData : INotifyPropertyChanged
+    public class ReportData : INotifyPropertyChanged, IReportTemplate
     {
         private string _BrokerID;
         private string _Account;

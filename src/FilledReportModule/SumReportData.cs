@@ -559,7 +559,7 @@ namespace FilledReportModule
                 if (_MatchBuyPriceString == value) return;
                 _MatchBuyPriceString = value;
                 Notify(nameof(MatchBuyPriceString));
-                Notify(nameof(MatchPriceString2));
+                Notify(nameof(MatchBuyPriceString2));
             }
         }
 
@@ -595,7 +595,7 @@ namespace FilledReportModule
                 if (_MatchSellPriceString == value) return;
                 _MatchSellPriceString = value;
                 Notify(nameof(MatchSellPriceString));
-                Notify(nameof(MatchPriceString2));
+                Notify(nameof(MatchSellPriceString2));
             }
         }
 

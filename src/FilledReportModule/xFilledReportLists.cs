@@ -43,12 +43,38 @@ namespace FilledReportModule
         //原始成交回報，以ReportID為key
         private readonly Dictionary<string, T> _filledReportDict = new Dictionary<string, T>();
 
+        /// <summary>
+        /// A new report goes at the end when it comes from the history query, at the top when it is
+        /// live (the newest first).
+        /// </summary>
         public void Feed(T report, string reportId, bool isLast, bool fromQuery)
         {
+            Keep(report, reportId, isLast, fromQuery ? _filledReportListTemp.Count : 0);
         }
 
+        /// <summary>
+        /// A new report goes directly after parentReport.
+        /// </summary>
         public void Feed(T report, string reportId, bool isLast, T parentReport)
         {
+            Keep(report, reportId, isLast, _filledReportListTemp.IndexOf(parentReport) + 1);
+        }
+
+        /// <summary>
+        /// Keeps the report under reportId: a known reportId replaces the stored report in place, a
+        /// new one goes in at index. On isLast the bound list becomes a new copy of the temporary
+        /// list, so that bindings take it.
+        /// </summary>
+        private void Keep(T report, string reportId, bool isLast, int index)
+        {
+            if (_filledReportDict.TryGetValue(reportId, out T stored))
+                _filledReportListTemp[_filledReportListTemp.IndexOf(stored)] = report;
+            else
+                _filledReportListTemp.Insert(index, report);
+            _filledReportDict[reportId] = report;
+
+            if (isLast)
+                FilledReportList = new ObservableCollection<T>(_filledReportListTemp);
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 using static FilledReportModule.Tests.Fills;
 
@@ -32,6 +33,21 @@ namespace FilledReportModule.Tests
 
             Assert.Equal(900000000000L, subtotal.MatchSellPrice);
             Assert.Equal(856666666666L, subtotal.MatchBuyPrice);
+        }
+
+        [Fact]
+        public void A_subtotal_announces_its_new_average_prices_under_the_shown_names()
+        {
+            SumReportData subtotal = new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.Symbol);
+            List<string> changed = new List<string>();
+            subtotal.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            subtotal.SumTheNewReport(new SumReportData(Fill("R2", 1, 1000, 86m)));
+            subtotal.SumTheNewReport(new SumReportData(Fill("R3", 2, 100, 90m)));
+
+            Assert.Contains("MatchBuyPriceString2", changed);
+            Assert.Contains("MatchSellPriceString2", changed);
+            Assert.Equal("85.5", subtotal.MatchBuyPriceString2);
         }
 
         [Fact]

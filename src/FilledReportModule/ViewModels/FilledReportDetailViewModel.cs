@@ -188,7 +188,7 @@ namespace FilledReportModule.ViewModels
                         reportData = new ReportData(fr);
                         dict_report.Add(fr.ReportID, reportData);
                         list_all_report.Insert(0, reportData);
-                        reportDatas.Add(new ReportData(fr));
+                        reportDatas.Add(reportData);
                     }
                     else
                     {

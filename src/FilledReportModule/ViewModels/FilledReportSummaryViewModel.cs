@@ -534,9 +534,9 @@ namespace FilledReportModule.ViewModels
                 sumData.SumTheNewReport(insertData);
             }
             
-            // This search has no SummaryType check. It relies on the side-and-price row preceding
-            // its detail rows, which the inserts above keep.
-            var sumDetData = reportDatas.FirstOrDefault(p => p.Security == insertData.Security && p.Symbol == insertData.Symbol && p.Side == insertData.Side && p.MatchPrice == insertData.MatchPrice);
+            // The parent is the side-and-price row itself: the security and symbol rows above it may
+            // carry the same Symbol, Side and MatchPrice.
+            var sumDetData = reportDatas.FirstOrDefault(p => p.Security == insertData.Security && p.Symbol == insertData.Symbol && p.Side == insertData.Side && p.MatchPrice == insertData.MatchPrice && p.SummaryType == SummaryEnum.PriceBsType);
             if (sumDetData != null)
             {
                 var idx = reportDatas.IndexOf(sumDetData);
