@@ -6,10 +6,25 @@ namespace FilledReportModule.Tests
 {
     public class SumReportDataTests
     {
-        private static void Link(SumReportData parent, SumReportData child)
+        /// <summary>
+        /// One fill under its security, symbol and side-and-price rows, linked as the summary links
+        /// them.
+        /// </summary>
+        private static (SumReportData, SumReportData, SumReportData, SumReportData) Tree()
         {
-            child.Parent = parent;
-            parent.Children.Add(child);
+            SumReportData[] rows =
+            {
+                new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.Security),
+                new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.Symbol),
+                new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.PriceBsType),
+                new SumReportData(Fill("R1", 1, 1000, 85m)),
+            };
+            for (int i = 1; i < rows.Length; i++)
+            {
+                rows[i].Parent = rows[i - 1];
+                rows[i - 1].Children.Add(rows[i]);
+            }
+            return (rows[0], rows[1], rows[2], rows[3]);
         }
 
         [Fact]
@@ -68,13 +83,7 @@ namespace FilledReportModule.Tests
         [Fact]
         public void Collapsing_a_security_hides_every_row_under_it_and_expanding_restores_them()
         {
-            SumReportData security = new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.Security);
-            SumReportData symbol = new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.Symbol);
-            SumReportData side = new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.PriceBsType);
-            SumReportData fill = new SumReportData(Fill("R1", 1, 1000, 85m));
-            Link(security, symbol);
-            Link(symbol, side);
-            Link(side, fill);
+            var (security, symbol, side, fill) = Tree();
 
             security.bIsExpanded = false;
 
@@ -92,13 +101,7 @@ namespace FilledReportModule.Tests
         [Fact]
         public void Expanding_a_security_keeps_the_rows_under_a_collapsed_child_hidden()
         {
-            SumReportData security = new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.Security);
-            SumReportData symbol = new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.Symbol);
-            SumReportData side = new SumReportData(Fill("R1", 1, 1000, 85m), SummaryEnum.PriceBsType);
-            SumReportData fill = new SumReportData(Fill("R1", 1, 1000, 85m));
-            Link(security, symbol);
-            Link(symbol, side);
-            Link(side, fill);
+            var (security, symbol, side, fill) = Tree();
 
             symbol.bIsExpanded = false;
             security.bIsExpanded = false;
