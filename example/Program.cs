@@ -14,8 +14,9 @@ using Puzzle.Predefine.Interfaces.Services.Order;
 namespace FilledReportExample
 {
     /// <summary>
-    /// Does the host's part and no more: registers the stand-in services, loads the module and shows
-    /// the view of the menu item that it adds. The fills file is the first argument.
+    /// Does the host's part and no more: gives the resources that the module looks up, registers the
+    /// stand-in services, loads the module and shows the view of the menu item that it adds. The fills
+    /// file is the first argument.
     /// </summary>
     public static class Program
     {
@@ -23,6 +24,8 @@ namespace FilledReportExample
         public static void Main(string[] args)
         {
             Application application = new Application();
+            application.Resources.MergedDictionaries.Add((ResourceDictionary)Application.LoadComponent(
+                new Uri("/FilledReportExample;component/HostResources.xaml", UriKind.Relative)));
 
             HostContainer container = new HostContainer();
             ServiceLocator.SetLocatorProvider(() => container);
