@@ -805,7 +805,7 @@ namespace FilledReportModule
                     return;
 
                 _Parent = value;
-                Notify(nameof(SymbolGroupSymbol));
+                Notify(nameof(Parent));
             }
         }
 

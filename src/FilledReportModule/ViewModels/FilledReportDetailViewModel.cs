@@ -128,23 +128,24 @@ namespace FilledReportModule.ViewModels
 
         /// <summary>
         /// Runs on the order service's thread. Wait() blocks until the UI thread has detached the
-        /// grid, so the collections are not cleared while the grid is still reading them.
+        /// grid and cleared the collections, so they are not cleared while the grid or a filter
+        /// is still reading them.
         /// </summary>
         void OnReportReset()
         {
-            if (view.dataGrid.ItemsSource != null)
+            if (view.Dispatcher.Invoke(() => view.dataGrid.ItemsSource) != null)
             { 
                 // 等待界面执行完后才会去更新数据，防止因移除数据后多线程造成数据操作崩溃问题
                 view.Dispatcher.BeginInvoke(DispatcherPriority.Background, new System.Threading.ThreadStart(() =>
                     {
                         view.dataGrid.ItemsSource = null;
-                    })).Wait();
 
-                dict_report.Clear();
-                list_all_report.Clear();
-                // A fresh collection is used instead of Clear(). The grid is re-bound to the new
-                // one when data next arrives.
-                reportDatas = new ObservableCollection<ReportData>();
+                        dict_report.Clear();
+                        list_all_report.Clear();
+                        // A fresh collection is used instead of Clear(). The grid is re-bound to the
+                        // new one when data next arrives.
+                        reportDatas = new ObservableCollection<ReportData>();
+                    })).Wait();
             }
         }
 
@@ -173,32 +174,37 @@ namespace FilledReportModule.ViewModels
                 // already present is rebuilt rather than merged with stale data.
                 OnReportReset();
 
-                foreach (FilledReport fr in fillreports)
+                // The stored rows are touched only on the UI thread, where live fills and the
+                // filters touch them too.
+                view.Dispatcher.Invoke(() =>
                 {
-                    ReportData reportData = null;
-                    // A duplicate ReportID within one batch updates the existing entry instead of
-                    // adding a second row.
-                    if (dict_report.ContainsKey(fr.ReportID))
+                    foreach (FilledReport fr in fillreports)
                     {
-                        reportData = dict_report[fr.ReportID];
-                    }
+                        ReportData reportData = null;
+                        // A duplicate ReportID within one batch updates the existing entry instead of
+                        // adding a second row.
+                        if (dict_report.ContainsKey(fr.ReportID))
+                        {
+                            reportData = dict_report[fr.ReportID];
+                        }
 
-                    if (reportData == null)
-                    {
-                        reportData = new ReportData(fr);
-                        dict_report.Add(fr.ReportID, reportData);
-                        list_all_report.Insert(0, reportData);
-                        reportDatas.Add(reportData);
+                        if (reportData == null)
+                        {
+                            reportData = new ReportData(fr);
+                            dict_report.Add(fr.ReportID, reportData);
+                            list_all_report.Insert(0, reportData);
+                            reportDatas.Add(reportData);
+                        }
+                        else
+                        {
+                            reportData.UpdateData(fr);
+                        }
                     }
-                    else
-                    {
-                        reportData.UpdateData(fr);
-                    }
-                }
+                });
 
                 // The grid and its filter are attached only once, on the first non-empty result.
                 // An empty result leaves the grid detached until live fills arrive.
-                if(view.dataGrid.ItemsSource == null && fillreports.Count > 0)
+                if(view.Dispatcher.Invoke(() => view.dataGrid.ItemsSource) == null && fillreports.Count > 0)
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new System.Threading.ThreadStart(() =>
                     {
@@ -590,41 +596,46 @@ namespace FilledReportModule.ViewModels
                     _mapWaitUpdate.Clear();
                 }
 
-                foreach (FilledReport fr in filledReports)
+                // The stored rows are touched only on the UI thread, where the filters and the
+                // history load touch them too.
+                view.Dispatcher.Invoke(() =>
                 {
-                    ReportData reportData = null;
-                    if(dict_report.ContainsKey(fr.ReportID))
+                    foreach (FilledReport fr in filledReports)
                     {
-                        reportData = dict_report[fr.ReportID];
-                    }
-                    if (reportData == null)
-                    {
-                        reportData = new ReportData(fr);
-                        dict_report.Add(fr.ReportID, reportData);
-                        // Appended at the end, so list_all_report stays oldest first.
-                        list_all_report.Add(reportData);
-                        
-                        // Only new rows that pass the pick-list filters are added to the bound
-                        // collection, and they are added on the UI thread. A report with a known
-                        // ID updates its existing object in place.
-                        if (ReportFilter(reportData))
+                        ReportData reportData = null;
+                        if(dict_report.ContainsKey(fr.ReportID))
                         {
-                            Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new System.Threading.ThreadStart(() =>
-                            {
-                                // Index 0 keeps the newest row at the top of the grid.
-                                reportDatas.Insert(0, reportData);
-                                FilterSummary(null);
-                            }));
+                            reportData = dict_report[fr.ReportID];
                         }
+                        if (reportData == null)
+                        {
+                            reportData = new ReportData(fr);
+                            dict_report.Add(fr.ReportID, reportData);
+                            // Appended at the end, so list_all_report stays oldest first.
+                            list_all_report.Add(reportData);
+                        
+                            // Only new rows that pass the pick-list filters are added to the bound
+                            // collection, and they are added on the UI thread. A report with a known
+                            // ID updates its existing object in place.
+                            if (ReportFilter(reportData))
+                            {
+                                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new System.Threading.ThreadStart(() =>
+                                {
+                                    // Index 0 keeps the newest row at the top of the grid.
+                                    reportDatas.Insert(0, reportData);
+                                    FilterSummary(null);
+                                }));
+                            }
+                        }
+                        else
+                        {
+                            reportData.UpdateData(fr);
+                        }                    
                     }
-                    else
-                    {
-                        reportData.UpdateData(fr);
-                    }                    
-                }
+                });
 
                 // Binds the grid on the first live batch when no history query has bound it yet.
-                if (view.dataGrid.ItemsSource == null)
+                if (view.Dispatcher.Invoke(() => view.dataGrid.ItemsSource) == null)
                 {
                     WriteLog(string.Format("[{0}-DoUpdateFilledReport] First", "FilledReportDetailViewModel"));
                     view.Dispatcher.BeginInvoke(DispatcherPriority.Background, new System.Threading.ThreadStart(() =>

@@ -178,6 +178,7 @@ namespace FilledReportModule.ViewModels
         {
             try
             {
+                visibleChangeTimer?.Dispose();
                 this._orderService.OnFilledReport -= new Action<FilledReport, string, bool>(OnFilledReport);
                 _orderService.OnReportReset -= OnReportReset;
                 _orderService.OnAccountUpdate -= new Action(this.OnAccountUpdate);
@@ -248,19 +249,22 @@ namespace FilledReportModule.ViewModels
 
         /// <summary>
         /// The summary is built from the query results first, and then the cache is replaced by
-        /// them. A ReportID that appears twice keeps its first report.
+        /// them on the UI thread. A ReportID that appears twice keeps its first report, in both.
         /// </summary>
         public void OnQueryCompleted(List<FilledReport> fillreports)
         {
-            BuildSummary(fillreports);
-            _cacheFilledReports.Clear();
-            foreach (var f in fillreports)
+            BuildSummary(fillreports.GroupBy(f => f.ReportID).Select(g => g.First()).ToList());
+            view.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(() =>
             {
-                if (!_cacheFilledReports.ContainsKey(f.ReportID))
+                _cacheFilledReports.Clear();
+                foreach (var f in fillreports)
                 {
-                    _cacheFilledReports.Add(f.ReportID, f);
+                    if (!_cacheFilledReports.ContainsKey(f.ReportID))
+                    {
+                        _cacheFilledReports.Add(f.ReportID, f);
+                    }
                 }
-            }
+            }));
         }
 
         /// <summary>
@@ -279,8 +283,9 @@ namespace FilledReportModule.ViewModels
 
         /// <summary>
         /// Runs on the calling thread. The grid is detached and the old list cleared on the UI
-        /// thread, and Wait blocks until that is done. The new list is then filled with no grid
-        /// bound to it and attached again at the end.
+        /// thread, and Wait blocks until that is done. The new list is then filled on the calling
+        /// thread, apart from the list that the UI thread uses, and takes its place on the UI
+        /// thread at the end.
         /// </summary>
         private void BuildSummary(List<FilledReport> filledReports)
         {
@@ -290,7 +295,7 @@ namespace FilledReportModule.ViewModels
                 reportDatas.Clear();
             })).Wait();
 
-            reportDatas = new ObservableCollection<SumReportData>();
+            var newReportDatas = new ObservableCollection<SumReportData>();
             #region 分析符合的資料(ID)
             List<FilledReport> visibleItems = new List<FilledReport>();
             foreach (var fr in filledReports)
@@ -364,8 +369,8 @@ namespace FilledReportModule.ViewModels
             {
                 try
                 {
-                    // Symbol rows group by symbol alone, across all securities.
-                    string key = fr.Symbol;
+                    // Symbol rows group by security and symbol, as live inserts do.
+                    string key = fr.Security + "/" + fr.Symbol;
                     SumReportData temp = new SumReportData(fr, SummaryEnum.Symbol);
                     if (dicReportSym.ContainsKey(key))
                     {
@@ -405,8 +410,8 @@ namespace FilledReportModule.ViewModels
             {
                 try
                 {
-                    // The key joins symbol, BuySell and match price as plain text.
-                    string key = fr.Symbol + fr.BuySell + fr.MatchPrice;
+                    // The key joins security, symbol, BuySell and match price as plain text.
+                    string key = fr.Security + "/" + fr.Symbol + fr.BuySell + fr.MatchPrice;
                     SumReportData temp = new SumReportData(fr, SummaryEnum.PriceBsType);
                     if (dicReportSide.ContainsKey(key))
                     {
@@ -444,37 +449,40 @@ namespace FilledReportModule.ViewModels
             // Security rows go in first. Each child is inserted directly after its parent, so
             // siblings end up in reverse order of insertion.
             foreach (var p in dicReportSec.Values)
-                reportDatas.Add(p);
+                newReportDatas.Add(p);
             foreach (var p in dicReportSym.Values)
             {
-                // The symbol row's Security carries the same "*" suffix as its security row, so
-                // the two compare equal.
-                var parent = reportDatas.FirstOrDefault(ps => ps.iLevel == 3 && ps.Security == p.Security);
+                // The symbol row carries the same Security as its security row, so the two compare
+                // equal.
+                var parent = newReportDatas.FirstOrDefault(ps => ps.iLevel == 3 && ps.Security == p.Security);
                 p.Parent = parent;
                 parent.Children.Add(p);
-                reportDatas.Insert(reportDatas.IndexOf(parent) + 1, p);
+                newReportDatas.Insert(newReportDatas.IndexOf(parent) + 1, p);
             }
             foreach (var p in dicReportSide.Values)
             {
-                // Side rows attach by symbol only, to the first level-2 row with that symbol.
-                var parent = reportDatas.FirstOrDefault(ps => ps.iLevel == 2 && ps.Symbol == p.Symbol);
+                // Side rows attach to the level-2 row of their security and symbol.
+                var parent = newReportDatas.FirstOrDefault(ps => ps.iLevel == 2 && ps.Security == p.Security && ps.Symbol == p.Symbol);
                 p.Parent = parent;
                 parent.Children.Add(p);
-                reportDatas.Insert(reportDatas.IndexOf(parent) + 1, p);
+                newReportDatas.Insert(newReportDatas.IndexOf(parent) + 1, p);
             }
             // Each visible report becomes a level-0 row directly after its side-and-price row.
             foreach (var fr in visibleItems)
             {
-                var parent = reportDatas.FirstOrDefault(p => p.iLevel == 1 && p.Symbol == fr.Symbol && p.Side == fr.Side && p.MatchPrice == fr.MatchPrice);
+                var parent = newReportDatas.FirstOrDefault(p => p.iLevel == 1 && p.Security == fr.Security && p.Symbol == fr.Symbol && p.Side == fr.Side && p.MatchPrice == fr.MatchPrice);
                 SumReportData detailData = new SumReportData(fr);
                 parent.Children.Add(detailData);
-                reportDatas.Insert(reportDatas.IndexOf(parent) + 1, detailData);
+                newReportDatas.Insert(newReportDatas.IndexOf(parent) + 1, detailData);
             }
 
             // Posted without waiting, so the method can return before the grid shows the new list.
+            // The new list's view gets the filter too.
             view.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(() =>
             {
+                reportDatas = newReportDatas;
                 view.dataGrid.ItemsSource = reportDatas;
+                FilterSummary(null);
             }));
         }
 
@@ -571,6 +579,7 @@ namespace FilledReportModule.ViewModels
         private ICommonLogs _logManager;
         private ObservableCollection<string> _visibleIds;
         private Timer visibleChangeTimer;
+        private readonly object visibleChangeLock = new object();
 
         public void SetMdiWindow(IMdiWindow mdiWindow)
         {
@@ -583,24 +592,30 @@ namespace FilledReportModule.ViewModels
         /// </summary>
         public void OnVisibleIdChanged()
         {
-            if (visibleChangeTimer == null)
+            lock (visibleChangeLock)
             {
-                visibleChangeTimer = new Timer(DoBuildSummary, null, 1000, 0);
+                if (visibleChangeTimer == null)
+                {
+                    visibleChangeTimer = new Timer(DoBuildSummary, null, 1000, 0);
+                }
+                else
+                    visibleChangeTimer.Change(1000, 0);
             }
-            else
-                visibleChangeTimer.Change(1000, 0);
         }
 
         /// <summary>
         /// Runs on a thread-pool thread, so BuildSummary's Wait on the dispatcher does not block
-        /// the UI.
+        /// the UI. The cache is read on the UI thread.
         /// </summary>
         private void DoBuildSummary(object state)
         {
             // The timer is dropped so the next VisibleIds change creates a new one.
-            visibleChangeTimer.Dispose();
-            visibleChangeTimer = null;
-            BuildSummary(_cacheFilledReports.Values.ToList());
+            lock (visibleChangeLock)
+            {
+                visibleChangeTimer.Dispose();
+                visibleChangeTimer = null;
+            }
+            BuildSummary(view.Dispatcher.Invoke(() => _cacheFilledReports.Values.ToList()));
         }
     }
 }
