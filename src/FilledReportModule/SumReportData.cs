@@ -150,7 +150,7 @@ namespace FilledReportModule
                 // Dividing by 10^10 removes the scale carried by the price. A price of
                 // 1,000,000,000,000 with quantity 3 gives an amount of 300. The division is in
                 // decimal, so fractions are kept.
-                _MatchBuyAmount = (decimal)_MatchBuyPrice * _MatchBuyQty / (decimal)10000000000;    // 成交量 x 成交價 = 成交金額
+                _MatchBuyAmount = (decimal)_MatchBuyPrice * _MatchBuyQty / nPriceRate;    // 成交量 x 成交價 = 成交金額
                 // FilledQty is set here, but neither the subtotal constructor nor SumTheNewReport
                 // changes it.
                 _FilledQty = report.MatchQty;
@@ -164,7 +164,7 @@ namespace FilledReportModule
                 _MatchSellPrice = report.MatchPrice;
                 _MatchSellPriceString = Util.ConvertToDisplay2(Symbol, _MatchSellPrice);
                 _MatchSellQty = report.MatchQty;
-                _MatchSellAmount = (decimal)_MatchSellPrice * _MatchSellQty / (decimal)10000000000;
+                _MatchSellAmount = (decimal)_MatchSellPrice * _MatchSellQty / nPriceRate;
                 _FilledQty = report.MatchQty;
             }
 
@@ -214,7 +214,7 @@ namespace FilledReportModule
                 _MatchBuyPrice = report.MatchPrice;
                 _MatchBuyPriceString = Util.ConvertToDisplay2(Symbol, _MatchBuyPrice);
                 _MatchBuyQty = report.MatchQty;
-                _MatchBuyAmount = (decimal)_MatchBuyPrice * _MatchBuyQty / (decimal)10000000000;    // 成交量 x 成交價 = 成交金額
+                _MatchBuyAmount = (decimal)_MatchBuyPrice * _MatchBuyQty / nPriceRate;    // 成交量 x 成交價 = 成交金額
             }
             else
             {
@@ -225,7 +225,7 @@ namespace FilledReportModule
                 _MatchSellPrice = report.MatchPrice;
                 _MatchSellPriceString = Util.ConvertToDisplay2(Symbol, _MatchSellPrice);
                 _MatchSellQty = report.MatchQty;
-                _MatchSellAmount = (decimal)_MatchSellPrice * _MatchSellQty / (decimal)10000000000;
+                _MatchSellAmount = (decimal)_MatchSellPrice * _MatchSellQty / nPriceRate;
             }
 
             // 決定小計區塊
@@ -884,14 +884,14 @@ namespace FilledReportModule
                     // The average is total amount over total quantity, scaled back by 10^10 and
                     // truncated by the long cast. For example, amounts 200 and 110 over quantities
                     // 2 and 1 give 310 / 3 = 103.333..., stored as 1,033,333,333,333.
-                    MatchBuyPrice = (long)(MatchBuyAmount / MatchBuyQty * (decimal)10000000000);
+                    MatchBuyPrice = (long)(MatchBuyAmount / MatchBuyQty * nPriceRate);
                     MatchBuyPriceString = Util.ConvertToDisplay2(Symbol, MatchBuyPrice);
                 }
                 // On a side with zero total quantity the previous price and string are left
                 // unchanged, and no division by zero happens.
                 if (MatchSellQty != 0)
                 {
-                    MatchSellPrice = (long)(MatchSellAmount / MatchSellQty * (decimal)10000000000);
+                    MatchSellPrice = (long)(MatchSellAmount / MatchSellQty * nPriceRate);
                     MatchSellPriceString = Util.ConvertToDisplay2(Symbol,MatchSellPrice);
                 }
 
