@@ -184,9 +184,9 @@ namespace FilledReportModule
         private void Btn_Click(object sender, RoutedEventArgs e)
         {
             string tag = "";
-            if (sender is Button button0)
+            if (sender is Button button)
             {
-                tag = button0.Tag.ToString();
+                tag = button.Tag.ToString();
             }
 
             if (sender is CheckBox box)
@@ -250,12 +250,12 @@ namespace FilledReportModule
         private string _Name;
 
         /// <summary>
-        /// call is the initial checked state of the column.
+        /// check is the initial checked state of the column.
         /// </summary>
-        public ColumnData(string name, bool call)
+        public ColumnData(string name, bool check)
         {
             _Name = name;
-            _Check = call;
+            _Check = check;
         }
 
         public string RowTitle

@@ -25,8 +25,8 @@ namespace FilledReportModule
         {
             ViewAttribute viewAttribute = (ViewAttribute)Attribute.GetCustomAttribute(typeof(FilledReportView), typeof(ViewAttribute));
             IRegionManager regionManager = containerProvider.Resolve<IRegionManager>();
-            IMenuManagerFactory dataCenter0 = containerProvider.Resolve<IMenuManagerFactory>();
-            IMenuManager menuManager = dataCenter0.FetchMenuManager(dataCenter0.GetMainMenuName());
+            IMenuManagerFactory menuManagerFactory = containerProvider.Resolve<IMenuManagerFactory>();
+            IMenuManager menuManager = menuManagerFactory.FetchMenuManager(menuManagerFactory.GetMainMenuName());
             // The entry goes under the main menu's Report group. The index 10009 appears both as
             // an argument and as MenuGroupItemIndex, and RegionType ties the item to
             // FilledReportView.
