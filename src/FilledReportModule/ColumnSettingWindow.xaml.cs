@@ -127,11 +127,11 @@ namespace FilledReportModule
             // template both lookups return null and nothing is hooked.
             Button btn_close = GetTemplateChild("PART_Close") as Button;
             if (btn_close != null)
-                btn_close.Click += new RoutedEventHandler(btn_close_Click);
+                btn_close.Click += btn_close_Click;
 
             Border bdr = GetTemplateChild("PART_TITLEBAR") as Border;
             if (bdr != null)
-                bdr.MouseLeftButtonDown += new MouseButtonEventHandler(bdr_MouseLeftButtonDown);
+                bdr.MouseLeftButtonDown += bdr_MouseLeftButtonDown;
         }
 
         private void bdr_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

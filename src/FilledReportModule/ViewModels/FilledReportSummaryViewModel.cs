@@ -179,9 +179,9 @@ namespace FilledReportModule.ViewModels
             try
             {
                 visibleChangeTimer?.Dispose();
-                this._orderService.OnFilledReport -= new Action<FilledReport, string, bool>(OnFilledReport);
+                this._orderService.OnFilledReport -= OnFilledReport;
                 _orderService.OnReportReset -= OnReportReset;
-                _orderService.OnAccountUpdate -= new Action(this.OnAccountUpdate);
+                _orderService.OnAccountUpdate -= OnAccountUpdate;
                 this._orderService = null;
                 _accList.Clear();
             }
@@ -200,8 +200,8 @@ namespace FilledReportModule.ViewModels
             IOrderServiceFactory orderServiceFactory = CommonServiceLocator.ServiceLocator.Current.GetInstance<IOrderServiceFactory>();
             this._orderService = orderServiceFactory.FetchOrderService();
             _accList = _orderService.GetTradingAccount();
-            this._orderService.OnFilledReport += new Action<FilledReport, string, bool>(OnFilledReport);
-            _orderService.OnAccountUpdate += new Action(this.OnAccountUpdate);
+            this._orderService.OnFilledReport += OnFilledReport;
+            _orderService.OnAccountUpdate += OnAccountUpdate;
             _orderService.OnReportReset += OnReportReset;
         }
 

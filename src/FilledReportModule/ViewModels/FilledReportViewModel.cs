@@ -47,7 +47,7 @@ namespace FilledReportModule.ViewModels
         public ObservableCollection<string> VisibleOrderIDs
         {
             get { return this._VisibleOrderIDs; }
-            set { this.SetProperty<ObservableCollection<string>>(ref this._VisibleOrderIDs, value); }
+            set { this.SetProperty(ref this._VisibleOrderIDs, value); }
         }
 
         public bool DetailVisible
