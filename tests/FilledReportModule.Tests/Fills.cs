@@ -10,7 +10,7 @@ namespace FilledReportModule.Tests
     {
         public static FilledReport Fill(string reportId, int side, int qty, decimal price, string security = "Stocks", string symbol = "2330", string time = "09:00:00")
         {
-            long matchPrice = (long)(price * 10000000000m);
+            long matchPrice = (long)(price * SumReportData.nPriceRate);
             return new FilledReport
             {
                 ReportID = reportId,
